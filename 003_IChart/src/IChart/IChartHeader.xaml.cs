@@ -1,0 +1,12 @@
+namespace IChart
+{
+    using System.Windows.Controls;
+
+    public partial class IChartHeader : UserControl
+    {
+        public IChartHeader()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace IChart
+{
+    using System.Windows.Controls;
+
+    public partial class RawGraphHeader : UserControl
+    {
+        public RawGraphHeader()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace IChart
+{
+    using System.Windows.Controls;
+
+    public partial class RawHistogramHeader : UserControl
+    {
+        public RawHistogramHeader()
+        {
+            this.InitializeComponent();
+        }
+    }
+}
