@@ -403,6 +403,9 @@ namespace TORMEREX.DataFormat
                         fieldCount++;
                         break;
                     case DataType.String:
+                    case DataType.OptionalInteger:
+                    case DataType.OptionalDecimal:
+                    case DataType.OptionalString:
                         fieldCount++;
                         break;
                     case DataType.DateTime:
@@ -427,6 +430,9 @@ namespace TORMEREX.DataFormat
                         case DataType.Integer:
                         case DataType.Decimal:
                         case DataType.String:
+                        case DataType.OptionalInteger:
+                        case DataType.OptionalDecimal:
+                        case DataType.OptionalString:
                             if (components[componentIndex] == null)
                             {
                                 row[i] = 0;
