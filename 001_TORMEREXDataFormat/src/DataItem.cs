@@ -19,6 +19,10 @@ namespace TORMEREX.DataFormat
         OptionalInteger,
         OptionalDecimal,
         OptionalString,
+        Graph,
+        Scatter,
+        HeatMap,
+        Summary,
     }
 
     public class DataItem : IXmlSerializable, IEquatable<DataItem>

@@ -166,7 +166,7 @@ namespace DataDisplayApp
             leftAxis = charts.iChartBase.Axes[LeftAxisIndex];
             rightAxis = charts.iChartBase.Axes[RightAxisIndex];
             scrollerAxis = charts.iChartBase.ScrollerAxis;
-            scroller = charts.iChartBase.Scroller;
+            scroller = (IChart.IChartScroller)charts.iChartBase.Scroller;
 
             // Series[0] and Series[1] are the series created by the SetupSeries calls with those
             // indexes.

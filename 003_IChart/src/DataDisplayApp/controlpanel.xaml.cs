@@ -191,7 +191,7 @@ namespace DataDisplayApp
             Main.selfReference._sessionInfo.ConnectionState = DeviceInterface.ConnectionState;
 
             // Give the instrument time to resume outputting data after the interface reports that it has resumed
-            if (DeviceInterface.ConnectionState == ConnectionState.Connected)
+            if (DeviceInterface.ConnectionState == ConnectionState.ConnectedWaiting)
             {
                 // Blocks the thread that raised the event for 1000 ms before the handler returns;
                 // the session's ConnectionState has already been updated, so it is current during

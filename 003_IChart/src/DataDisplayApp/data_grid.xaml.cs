@@ -1,5 +1,5 @@
 /*
- * Hosts the toolkit DataGrid of live readings; when attached to the grid's AutoGeneratingColumn
+ * Hosts the WPF DataGrid of live readings; when attached to the grid's AutoGeneratingColumn
  * event, its handler replaces the default bindings of the "Log Number" column, and of any column
  * whose name contains a slash, with bindings that pass through a converter. The control also
  * declares a double dependency property, XXX.
@@ -10,7 +10,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using Microsoft.Windows.Controls;
 
 namespace DataDisplayApp
 {
@@ -27,14 +26,14 @@ namespace DataDisplayApp
             DataContext = this;
         }
 
-        public void LiveDataList_AutoGeneratingColumn(object sender, Microsoft.Windows.Controls.DataGridAutoGeneratingColumnEventArgs e)
+        public void LiveDataList_AutoGeneratingColumn(object sender, System.Windows.Controls.DataGridAutoGeneratingColumnEventArgs e)
         {
             // Style the "Log Number" column -- format it as an integer
             if (e.PropertyName == "Log Number")
             {
                 // The as-cast leaves generated columns that are not text columns with their
                 // default binding.
-                Microsoft.Windows.Controls.DataGridTextColumn column = e.Column as Microsoft.Windows.Controls.DataGridTextColumn;
+                System.Windows.Controls.DataGridTextColumn column = e.Column as System.Windows.Controls.DataGridTextColumn;
                 if (column != null)
                 {
                     global::System.Windows.Data.Binding binding = new global::System.Windows.Data.Binding();
@@ -51,7 +50,7 @@ namespace DataDisplayApp
             // Apply formatting to dates
             else if (e.PropertyName.Contains("/"))
             {
-                Microsoft.Windows.Controls.DataGridTextColumn column = e.Column as Microsoft.Windows.Controls.DataGridTextColumn;
+                System.Windows.Controls.DataGridTextColumn column = e.Column as System.Windows.Controls.DataGridTextColumn;
                 if (column != null)
                 {
                     global::System.Windows.Data.Binding binding = new global::System.Windows.Data.Binding();

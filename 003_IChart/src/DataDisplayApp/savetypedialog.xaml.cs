@@ -40,4 +40,11 @@ namespace DataDisplayApp
             this.Close();
         }
     }
+
+    public enum SaveTypeDialogResult
+    {
+        None,
+        Raw,
+        Csv
+    }
 }

@@ -106,7 +106,7 @@ namespace IChart
 
             if (iChartAxis.IsAutoSetYRange)
             {
-                if (iChartAxis.AutoRangeType == IChartAxis.AutoRangeTypes.MAX)
+                if (iChartAxis.AutoRangeType == IChartAxis.AutoRangeTypes.MAX_ONLY)
                     SetYMax(iChartAxis);
                 else if (iChartAxis.AutoRangeType == IChartAxis.AutoRangeTypes.MIN_MAX_PADDING ||
                     iChartAxis.AutoRangeType == IChartAxis.AutoRangeTypes.MIN_MAX_NO_NEGATIVE)
@@ -152,7 +152,7 @@ namespace IChart
             if (iChartAxis.AxisType == IChartAxis.AxisTypes.SCROLLER)
                 iChartAxis.Calculate(Scroller.ActualWidth, ((IChartScroller)Scroller).PlotGrid.ActualHeight);
 
-            else if (iChartAxis.AxisType == IChartAxis.AxisTypes.TIME_VALUE ||
+            else if (iChartAxis.AxisType == IChartAxis.AxisTypes.TIME_VALUE_LEFT ||
                      iChartAxis.AxisType == IChartAxis.AxisTypes.TIME_VALUE_RIGHT)
             {
                 iChartAxis.Calculate(PlotArea.ActualWidth, PlotArea.ActualHeight);
@@ -168,7 +168,7 @@ namespace IChart
                     ((IChartXAxis)XAxis).Draw(iChartAxis);
                 }
 
-                if (iChartAxis.AxisType == IChartAxis.AxisTypes.TIME_VALUE)
+                if (iChartAxis.AxisType == IChartAxis.AxisTypes.TIME_VALUE_LEFT)
                     ((IChartYAxis)YAxisLeft).Draw(iChartAxis);
 
                 else if (iChartAxis.AxisType == IChartAxis.AxisTypes.TIME_VALUE_RIGHT)

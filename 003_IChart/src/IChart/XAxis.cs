@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Media;
-using TraceVisibiltyLib;
 
 namespace IChart
 {

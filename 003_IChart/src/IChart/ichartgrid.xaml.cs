@@ -60,7 +60,7 @@ namespace IChart
                         if (yVal != height)
                         {
                             //axis big lines
-                            if (this.iChartAxis.AxisType == IChartAxis.AxisTypes.TIME_VALUE)
+                            if (this.iChartAxis.AxisType == IChartAxis.AxisTypes.TIME_VALUE_LEFT)
                                 dc.DrawLine(this.GridPen, new Point(-4, yVal), new Point(width, yVal));
                             else if (this.iChartAxis.AxisType == IChartAxis.AxisTypes.TIME_VALUE_RIGHT)
                                 dc.DrawLine(this.GridPen, new Point(0, yVal), new Point(width + 4, yVal));
@@ -93,7 +93,7 @@ namespace IChart
                         if (y > 0)
                         {
                             //axis big lines
-                            if (this.iChartAxis.AxisType == IChartAxis.AxisTypes.TIME_VALUE ||
+                            if (this.iChartAxis.AxisType == IChartAxis.AxisTypes.TIME_VALUE_LEFT ||
                                 this.iChartAxis.AxisType == IChartAxis.AxisTypes.HISTOGRAM)
                                 dc.DrawLine(this.GridPen, new Point(-4, yVal), new Point(width, yVal));
                             else if (this.iChartAxis.AxisType == IChartAxis.AxisTypes.TIME_VALUE_RIGHT)
@@ -120,7 +120,7 @@ namespace IChart
                     double xVal = 0.0;
                     if ((this.iChartAxis.iChartBase.YAxisType != IChartStandard.ChartYAxisTypes.DUAL) ||
                         ((x != 0) && (x != this.iChartAxis.MajorXTicks)))
-                        if ((this.iChartAxis.AxisType != IChartAxis.AxisTypes.TIME_VALUE || x != 0) &&
+                        if ((this.iChartAxis.AxisType != IChartAxis.AxisTypes.TIME_VALUE_LEFT || x != 0) &&
                             (this.iChartAxis.AxisType != IChartAxis.AxisTypes.TIME_VALUE_RIGHT || x != this.iChartAxis.MajorXTicks))
                         {
                             xVal = this.AlignLinePixels(x * this.iChartAxis.MajorXTickSize);

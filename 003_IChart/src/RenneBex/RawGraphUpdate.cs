@@ -128,7 +128,7 @@ namespace RenneBex
         private int _UpdateSync;
 
         // ----------------------------------------------------------------------
-        public void SetupUpdater(RenneBex.IChart.IChartStandard _rawGraph, int _rawGraphAxisIndex, IChart.IChartStandard _alignmentRawGraph, int _alignmentRawGraphAxisIndex, double maxX, double minY, double maxY, bool isAutoSetYRange)
+        public void SetupUpdater(IChart.IChartStandard _rawGraph, int _rawGraphAxisIndex, IChart.IChartStandard _alignmentRawGraph, int _alignmentRawGraphAxisIndex, double maxX, double minY, double maxY, bool isAutoSetYRange)
         {
             // The charts are stored before the setters below run, because MinY, MaxY and
             // IsAutoSetYRange call ResetYAxis and RawSpanToDisplayMS calls UpdateViewWindow, and
@@ -245,7 +245,7 @@ namespace RenneBex
             // Calculate the relevant sample number of the point we need to be stable
             // +1 because the list starts at 0
             // I have to generate a new list and add it to the axis array.
-            RenneBex.IChart.IChartAxis myaxis = rawGraph.iChartBase.Axes[0];			// Dummy, not displayed
+            IChart.IChartAxis myaxis = rawGraph.iChartBase.Axes[0];			// Dummy, not displayed
             double t2 = 0.0;
             myaxis.XVals.Clear();
             // With ScrollerViewSamples set to 1 above, this loop and the scroller loop below each
@@ -257,7 +257,7 @@ namespace RenneBex
             }
 
             // Setup SCROLLER for Raw Graph
-            RenneBex.IChart.IChartAxis myaxisScroller = rawGraph.iChartBase.ScrollerAxis;	// Used for the scroller display
+            IChart.IChartAxis myaxisScroller = rawGraph.iChartBase.ScrollerAxis;	// Used for the scroller display
                                                                                             // I have to generate a new list and add it to the axis array.
             double t3 = 0.0;
             myaxisScroller.XVals.Clear();
@@ -313,7 +313,7 @@ namespace RenneBex
         /// Ajust the scroll bar width. to limit it to real Weight data collected
         /// </summary>
         /// <param name="iChartBase"></param>
-        public void SetViewMetrics(RenneBex.IChart.IChartBase iChartBase)
+        public void SetViewMetrics(IChart.IChartBase iChartBase)
         {
             // The total is fixed at one second before the scrollbar is rebuilt from it.
             iChartBase.ScrollerAxis.ScrollerTotalSecs = 1;
@@ -335,7 +335,7 @@ namespace RenneBex
             }
         }
 
-        private void GetRawChartData(RenneBex.IChart.IChartBase iChartBase, RenneBex.IChart.IChartAxis iChartAxis)
+        private void GetRawChartData(IChart.IChartBase iChartBase, IChart.IChartAxis iChartAxis)
         {
         }
 

@@ -40,13 +40,13 @@ namespace DataDisplayApp.ViewModels {
                     return "File";
 
                 switch (_state) {
-                    case ConnectionState.Offline:
+                    case ConnectionState.Disconnected:
                         return "Offline";
                     case ConnectionState.Connecting:
                         return "Connecting...";
-                    case ConnectionState.WaitingForData:
+                    case ConnectionState.ConnectedWaiting:
                         return "Waiting for data...";
-                    case ConnectionState.Receiving:
+                    case ConnectionState.ConnectedReceiving:
                         return "Receiving...";
                     default:
                         return string.Empty;

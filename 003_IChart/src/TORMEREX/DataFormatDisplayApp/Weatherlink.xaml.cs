@@ -22,7 +22,6 @@ namespace TORMEREX.DataFormatDisplayApp {
         }
 
         private void CancelButton_Click(object sender, RoutedEventArgs e) {
-            this.DialogResult = false;
             this.Close();
         }
 
