@@ -2,10 +2,12 @@
  * The stand-ins for the outside things the program talks to, one per file:
  *   weather PORT TEMPERATURE HUMIDITY BAROMETER WINDSPEED WINDDIRECTION DAILYRAIN
  *   instrument PORT
+ *   upload ADDRESS STOREFILE MODEL:SERIAL...
  */
 using System;
 using System.Globalization;
 using System.IO.Ports;
+using System.Linq;
 
 namespace Stubs
 {
@@ -14,7 +16,8 @@ namespace Stubs
         public static int Main(string[] args)
         {
             var usage = "usage: Stubs weather PORT TEMPERATURE HUMIDITY BAROMETER WINDSPEED WINDDIRECTION DAILYRAIN\n" +
-                        "       Stubs instrument PORT";
+                        "       Stubs instrument PORT\n" +
+                        "       Stubs upload ADDRESS STOREFILE MODEL:SERIAL...";
             if (args.Length < 2)
             {
                 Console.Error.WriteLine(usage);
@@ -53,6 +56,16 @@ namespace Stubs
                         Console.WriteLine("instrument on {0}", args[1]);
                         new InstrumentStandIn().Run(port, TimeSpan.FromSeconds(3));
                     }
+                    return 0;
+                case "upload":
+                    if (args.Length < 4)
+                    {
+                        break;
+                    }
+                    var service = new UploadServiceStandIn(args[1], args[2], args.Skip(3));
+                    service.Start();
+                    Console.WriteLine("upload service on {0}, storing to {1}; Ctrl+C stops it", args[1], args[2]);
+                    System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
                     return 0;
             }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Ports;
+using System.Linq;
 using System.Threading;
 using TORMEREX.SerialInterface;
 using Xunit;
@@ -36,7 +37,8 @@ namespace DataDisplay.Tests
                     Thread.Sleep(300);
                 }
                 var deadline = DateTime.Now.AddSeconds(10);
-                while (string.Concat(received.ToArray()) != sent && DateTime.Now < deadline)
+                while ((string.Concat(received.ToArray()) != sent || device.ConnectionState != ConnectionState.ConnectedWaiting) &&
+                       DateTime.Now < deadline)
                 {
                     Thread.Sleep(50);
                 }
@@ -53,8 +55,14 @@ namespace DataDisplay.Tests
                 device.PortDataSend("L");
                 Assert.Equal('L', (char) instrument.ReadChar());
 
+                Func<int> receives = () => { lock (states) return states.Count(s => s == ConnectionState.ConnectedReceiving); };
+                var before = receives();
                 instrument.Write("44.0,25.");
-                Thread.Sleep(300);
+                deadline = DateTime.Now.AddSeconds(10);
+                while ((receives() == before || device.ConnectionState != ConnectionState.ConnectedWaiting) && DateTime.Now < deadline)
+                {
+                    Thread.Sleep(50);
+                }
                 device.Stop();
                 Assert.Equal(ConnectionState.Disconnected, device.ConnectionState);
                 Assert.Equal(sent + "44.0,25.", File.ReadAllText(rawPath));

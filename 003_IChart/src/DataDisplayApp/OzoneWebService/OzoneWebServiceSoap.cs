@@ -90,6 +90,7 @@ namespace DataDisplayApp.OzoneWebService {
         public OzoneWebServiceSoapClient() {
         }
         
+#if NETFRAMEWORK
         public OzoneWebServiceSoapClient(string endpointConfigurationName) : 
                 base(endpointConfigurationName) {
         }
@@ -101,6 +102,7 @@ namespace DataDisplayApp.OzoneWebService {
         public OzoneWebServiceSoapClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(endpointConfigurationName, remoteAddress) {
         }
+#endif
         
         public OzoneWebServiceSoapClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(binding, remoteAddress) {
