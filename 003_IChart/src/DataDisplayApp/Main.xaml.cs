@@ -46,7 +46,7 @@ namespace DataDisplayApp
         public readonly DispatcherTimer RetrieveWeatherDataTimer = new DispatcherTimer();
 
         private readonly DispatcherTimer uploadTimer = new DispatcherTimer();
-        private readonly Queue<DataRow> uploadQueue = new Queue<DataRow>();
+        private readonly Queue<OzoneDataPoint> uploadQueue = new Queue<OzoneDataPoint>();
         private readonly IList<IDeviceDefinition> devices;
         private OzoneWebServiceSoapClient uploadClient;
         private volatile WeatherDataParms weatherData;
@@ -132,6 +132,7 @@ namespace DataDisplayApp
         {
             var weather = controlPanel.IsRetrievingWeather ? weatherData : null;
             var rows = Parser.ParseData(new MemoryStream(Encoding.ASCII.GetBytes(e.Data)), weather);
+            var points = controlPanel.IsUploading ? rows.Select(ToDataPoint).ToList() : null;
 
             Dispatcher.BeginInvoke(new Action(() =>
             {
@@ -143,11 +144,11 @@ namespace DataDisplayApp
                     _sessionInfo.Start = (DateTime) Parser.Data[Parser.Data.Count - 1][CurrentDataTimeField];
                 }
                 UpdateChart();
-                if (controlPanel.IsUploading)
+                if (points != null && controlPanel.IsUploading)
                 {
-                    foreach (var row in rows)
+                    foreach (var point in points)
                     {
-                        uploadQueue.Enqueue(row);
+                        uploadQueue.Enqueue(point);
                     }
                 }
             }));
@@ -425,6 +426,18 @@ namespace DataDisplayApp
             }
         }
 
+        private OzoneDataPoint ToDataPoint(DataRow row)
+        {
+            return new OzoneDataPoint
+            {
+                Ozone = Convert.ToDecimal(row["Ozone"]),
+                Temperature = Convert.ToDecimal(row["Cell Temp"]),
+                Pressure = Convert.ToDecimal(row["Cell Pressure"]),
+                FlowRate = Convert.ToDecimal(row["Flow Rate"]),
+                DateTimeRecorded = ((DateTime) row[CurrentDataTimeField]).ToString("s", CultureInfo.InvariantCulture)
+            };
+        }
+
         private void UploadTimer_Tick(object sender, EventArgs e)
         {
             var statusMonitor = controlPanel.statusMonitor;
@@ -433,15 +446,7 @@ namespace DataDisplayApp
                 return;
             }
 
-            var rows = uploadQueue.ToArray();
-            var points = rows.Select(row => new OzoneDataPoint
-            {
-                Ozone = Convert.ToDecimal(row["Ozone"]),
-                Temperature = Convert.ToDecimal(row["Cell Temp"]),
-                Pressure = Convert.ToDecimal(row["Cell Pressure"]),
-                FlowRate = Convert.ToDecimal(row["Flow Rate"]),
-                DateTimeRecorded = ((DateTime) row[CurrentDataTimeField]).ToString("s", CultureInfo.InvariantCulture)
-            }).ToArray();
+            var points = uploadQueue.ToArray();
             var client = uploadClient;
             var schoolID = int.Parse(uploadConfig.uploadConfiguration.SerialNumber);
             var passcode = uploadConfig.uploadConfiguration.ModelNumber;
@@ -467,7 +472,7 @@ namespace DataDisplayApp
                     return;
                 }
 
-                for (var i = 0; i < rows.Length; i++)
+                for (var i = 0; i < points.Length; i++)
                 {
                     uploadQueue.Dequeue();
                 }
