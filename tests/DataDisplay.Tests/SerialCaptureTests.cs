@@ -65,6 +65,7 @@ namespace DataDisplay.Tests
                 }
                 device.Stop();
                 Assert.Equal(ConnectionState.Disconnected, device.ConnectionState);
+                Assert.Throws<InvalidOperationException>(() => device.PortDataSend("L"));
                 Assert.Equal(sent + "44.0,25.", File.ReadAllText(rawPath));
                 File.Delete(rawPath);
             }
