@@ -14,6 +14,8 @@ namespace TORMEREX.DataFormat
 
         IRenmeRioDataFormat Format { get; }
 
+        string CurrentDataTimeField { get; }
+
         Queue<DataRow> ParseData(Stream source, WeatherDataParms weatherDataParms);
 
         Queue<DataRow> ParseData(StreamReader sr, WeatherDataParms weatherDataParms);

@@ -20,7 +20,7 @@ namespace TORMEREX.DataFormat
             Format = format;
         }
 
-        private string CurrentDataTimeField
+        public string CurrentDataTimeField
         {
             get
             {

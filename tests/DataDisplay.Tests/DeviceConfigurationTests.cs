@@ -40,8 +40,9 @@ namespace DataDisplay.Tests
         [Fact]
         public void DeviceDefinitionSurvivesTheUserSettingsAndConnectionUpdates()
         {
+            var weather = Devices.Weather;
             var factory = new DeviceDefinitionFactory();
-            var updated = factory.UpdateConnectionSettings(Devices.Weather, "/dev/ttyS4", 9600, Parity.Even, 7,
+            var updated = factory.UpdateConnectionSettings(weather, "/dev/ttyS4", 9600, Parity.Even, 7,
                                                            StopBits.Two, false, true);
 
             var serializer = new XmlSerializer(typeof (DeviceDefinition));
@@ -49,7 +50,7 @@ namespace DataDisplay.Tests
             serializer.Serialize(text, updated);
             var back = (DeviceDefinition) serializer.Deserialize(new StringReader(text.ToString()));
 
-            Assert.Equal(Devices.Weather.DeviceName, back.DeviceName);
+            Assert.Equal(weather.DeviceName, back.DeviceName);
             Assert.Equal("/dev/ttyS4", back.PortName);
             Assert.Equal(9600, back.BaudRate);
             Assert.Equal(Parity.Even, back.Parity);
@@ -57,7 +58,7 @@ namespace DataDisplay.Tests
             Assert.Equal(StopBits.Two, back.StopBits);
             Assert.False(back.EnableUpload);
             Assert.True(back.EnableWeather);
-            Assert.Equal(Devices.Weather.Format.Items, back.Format.Items);
+            Assert.Equal(weather.Format.Items, back.Format.Items);
         }
     }
 }

@@ -81,16 +81,11 @@ namespace DataDisplayApp
         public IRenmeRioParser Parser { get; private set; }
 
         /// <summary>
-        /// The name of the current format's time field, the last DateTime item as the parser
-        /// reckons it.
+        /// The name of the current format's time field, as the parser reckons it.
         /// </summary>
         public string CurrentDataTimeField
         {
-            get
-            {
-                return Parser.Format.Items.Last(item => item.Type == DataType.DateTime ||
-                    item.Type == DataType.InternalDateTime || item.Type == DataType.InternalDateTimeReplace).Name;
-            }
+            get { return Parser.CurrentDataTimeField; }
         }
 
         public void InitializeDevice(IDeviceDefinition device)
@@ -138,10 +133,12 @@ namespace DataDisplayApp
             {
                 bufferPanel.bufferBlock.AppendText(e.Data);
                 bufferPanel.bufferBlock.ScrollToEnd();
-                dataGrid.LiveDataList.ItemsSource = Parser.Data;
-                if (Parser.Data.Count > 0)
+                // Each read of Parser.Data copies the whole table, so it is read once.
+                var data = Parser.Data;
+                dataGrid.LiveDataList.ItemsSource = data;
+                if (data.Count > 0)
                 {
-                    _sessionInfo.Start = (DateTime) Parser.Data[Parser.Data.Count - 1][CurrentDataTimeField];
+                    _sessionInfo.Start = (DateTime) data[data.Count - 1][CurrentDataTimeField];
                 }
                 UpdateChart();
                 if (points != null && controlPanel.IsUploading)
@@ -254,13 +251,14 @@ namespace DataDisplayApp
             _sessionInfo.FilePath = dialog.FileName;
             _sessionInfo.Start = null;
             _sessionInfo.End = null;
-            if (Parser.Data.Count > 0)
+            var data = Parser.Data;
+            if (data.Count > 0)
             {
-                _sessionInfo.Start = (DateTime) Parser.Data[Parser.Data.Count - 1][CurrentDataTimeField];
-                _sessionInfo.End = (DateTime) Parser.Data[0][CurrentDataTimeField];
+                _sessionInfo.Start = (DateTime) data[data.Count - 1][CurrentDataTimeField];
+                _sessionInfo.End = (DateTime) data[0][CurrentDataTimeField];
             }
             SetTitle();
-            dataGrid.LiveDataList.ItemsSource = Parser.Data;
+            dataGrid.LiveDataList.ItemsSource = data;
             UpdateChart();
         }
 
@@ -316,9 +314,10 @@ namespace DataDisplayApp
 
             var coordinates = new StringBuilder();
             var culture = CultureInfo.InvariantCulture;
-            for (var i = Parser.Data.Count - 1; i >= 0; i--)
+            var data = Parser.Data;
+            for (var i = data.Count - 1; i >= 0; i--)
             {
-                var row = Parser.Data[i];
+                var row = data[i];
                 var lat = Convert.ToSingle(row["Latitude"]);
                 var lon = Convert.ToSingle(row["Longitude"]);
                 var time = (DateTime) row[CurrentDataTimeField];
