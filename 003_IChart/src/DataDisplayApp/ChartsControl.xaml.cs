@@ -145,6 +145,7 @@ namespace DataDisplayApp
                                     item.Type != DataType.Scatter &&
                                 item.Type != DataType.HeatMap &&
                                 item.Type != DataType.Summary &&
+                                item.Type != DataType.DateTime &&
                                 item.Name != "Log Number"
                              select item;
             // add an empty type so that pressing delete removes that field

@@ -52,6 +52,8 @@ namespace DataDisplayApp
         private volatile WeatherDataParms weatherData;
         private bool isReadingWeather;
         private bool isSendingUpload;
+        private int uploadSchoolID;
+        private string uploadPasscode;
 
         public Main()
         {
@@ -74,6 +76,7 @@ namespace DataDisplayApp
             Width = Settings.Default.MainWindowWidth;
 
             sessionPanel.DataContext = _sessionInfo;
+            chartsPanel.chartsControl.sessionInfo.DataContext = _sessionInfo;
             chartsPanel.Setup();
             InitializeDevice(Settings.Default.DeviceDefinition ?? devices[0]);
         }
@@ -392,7 +395,7 @@ namespace DataDisplayApp
         public bool StartUpload()
         {
             var configuration = uploadConfig.uploadConfiguration;
-            int serialNumber;
+            int serialNumber = 0;
             string reason = null;
             if (!configuration.IsValid || !int.TryParse(configuration.SerialNumber, out serialNumber))
             {
@@ -409,6 +412,8 @@ namespace DataDisplayApp
                 return false;
             }
 
+            uploadSchoolID = serialNumber;
+            uploadPasscode = configuration.ModelNumber;
             uploadQueue.Clear();
             uploadClient = new OzoneWebServiceSoapClient("OzoneWebServiceSoap");
             uploadTimer.Start();
@@ -447,8 +452,8 @@ namespace DataDisplayApp
 
             var points = uploadQueue.ToArray();
             var client = uploadClient;
-            var schoolID = int.Parse(uploadConfig.uploadConfiguration.SerialNumber);
-            var passcode = uploadConfig.uploadConfiguration.ModelNumber;
+            var schoolID = uploadSchoolID;
+            var passcode = uploadPasscode;
 
             isSendingUpload = true;
             Task.Factory.StartNew(() => client.SaveOzoneDataPoints(points, schoolID, passcode)).ContinueWith(task =>
