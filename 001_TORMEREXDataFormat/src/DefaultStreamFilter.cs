@@ -36,8 +36,14 @@ namespace TORMEREX.DataFormat
         public void StripMetaData(string sourcePath, string destinationPath, string header)
         {
             var sourceStream = new FileStream(sourcePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            StripMetaData(sourceStream, destinationPath, header);
-            sourceStream.Close();
+            try
+            {
+                StripMetaData(sourceStream, destinationPath, header);
+            }
+            finally
+            {
+                sourceStream.Close();
+            }
         }
  
         /// <summary>

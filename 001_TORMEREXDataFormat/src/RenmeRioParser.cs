@@ -51,9 +51,12 @@ namespace TORMEREX.DataFormat
         {
             get
             {
-                if (_table == null)
+                lock (_tableLock)
                 {
-                    _table = CreateTable();
+                    if (_table == null)
+                    {
+                        _table = CreateTable();
+                    }
                 }
 
                 return _table;
@@ -87,7 +90,7 @@ namespace TORMEREX.DataFormat
             DataTable table;
             lock (_tableLock)
             {
-                table = InternalData.
+                table = InternalData.Rows.Count == 0 ? InternalData.Clone() : InternalData.
                     AsEnumerable().OrderByDescending(x => x[sortField]).
                     Take(dataPoints).CopyToDataTable();
             }
@@ -146,7 +149,11 @@ namespace TORMEREX.DataFormat
             while (!sr.EndOfStream)
             {
                 string data = sr.ReadLine();
-                DataRow row = InternalData.NewRow();
+                DataRow row;
+                lock (_tableLock)
+                {
+                    row = InternalData.NewRow();
+                }
                 
                 if (TryParse(data, row, weatherDataParms))
                 {
@@ -172,7 +179,11 @@ namespace TORMEREX.DataFormat
             while (!sr.EndOfStream)
             {
                 string data = sr.ReadLine();
-                DataRow row = InternalData.NewRow();
+                DataRow row;
+                lock (_tableLock)
+                {
+                    row = InternalData.NewRow();
+                }
 
                 if (ParseCSVRow(data, row))
                 {
@@ -328,6 +339,10 @@ namespace TORMEREX.DataFormat
             {
                 return false;
             }
+            catch (OverflowException)
+            {
+                return false;
+            }
         }
 
         public static Type GetDataItemType(DataItem item)
@@ -458,6 +473,10 @@ namespace TORMEREX.DataFormat
                 return true;
             }
             catch (FormatException)
+            {
+                return false;
+            }
+            catch (OverflowException)
             {
                 return false;
             }
