@@ -12,9 +12,11 @@ namespace TORMEREX.SerialInterface
 
         public static void Log(string message)
         {
-            EventLog eventLog = new EventLog();
-            eventLog.Source = "Application";
-            eventLog.WriteEntry(string.Format("An error has occurred in the miviVel Data Display Application: {0}", message), EventLogEntryType.Error);
+            using (EventLog eventLog = new EventLog())
+            {
+                eventLog.Source = "Application";
+                eventLog.WriteEntry(string.Format("An error has occurred in the miviVel Data Display Application: {0}", message), EventLogEntryType.Error);
+            }
         }
     }
 }

@@ -131,6 +131,8 @@ namespace TORMEREX.SerialInterface
             catch (IOException ex)
             {
                 Logger.Log(ex);
+                ConnectionState = ConnectionState.ConnectedWaiting;
+                throw;
             }
 
             ConnectionState = ConnectionState.ConnectedWaiting;
@@ -150,7 +152,7 @@ namespace TORMEREX.SerialInterface
             {
                 try
                 {
-                    if (DateTime.Now.Subtract(_firstReconnectAttempt).Seconds > 30)
+                    if (DateTime.Now.Subtract(_firstReconnectAttempt).TotalSeconds > 30)
                     {
                         InvokeConnectionTimedOut(EventArgs.Empty);
 
@@ -219,9 +221,14 @@ namespace TORMEREX.SerialInterface
                         ReconnectToPort();
                     }
                 }
+                catch (InvalidOperationException)
+                {
+                    // Stop closed the port or the raw log while this event was handled
+                    return;
+                }
             }
 
-            ConnectionState = ConnectionState.ConnectedWaiting;
+            ConnectionState = _port.IsOpen ? ConnectionState.ConnectedWaiting : ConnectionState.Disconnected;
         }
 
         private void InvokeConnectionStateChanged(EventArgs e)

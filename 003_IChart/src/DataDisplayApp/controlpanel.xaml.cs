@@ -208,12 +208,18 @@ namespace DataDisplayApp
         /// </param>
         public bool SendByte(string sendChar)
         {
-            // DeviceInterface is null until the first capture start creates one, so this returns
-            // false before then; StopCapturingData does not clear it, so sends after a stop still
-            // reach PortDataSend.
-            if (DeviceInterface != null)
+            // DeviceInterface is null until the first capture start creates one, and its port is
+            // closed after a stop, so this returns false then, or when the write fails.
+            if (DeviceInterface != null && DeviceInterface.ConnectionState != ConnectionState.Disconnected)
             {
-                DeviceInterface.PortDataSend(sendChar);
+                try
+                {
+                    DeviceInterface.PortDataSend(sendChar);
+                }
+                catch (System.IO.IOException)
+                {
+                    return false;
+                }
                 return true;
             }
             return false;
