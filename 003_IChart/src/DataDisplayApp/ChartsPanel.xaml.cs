@@ -212,8 +212,8 @@ namespace DataDisplayApp
                 {
                     if (IsSliderUsed)
                     {
-                        scrollerSeriesLeft.IsEnabled = true;
-                        scrollerSeriesRight.IsEnabled = true;
+                        scrollerSeriesLeft.IsEnabled = IsLeftAxisShown;
+                        scrollerSeriesRight.IsEnabled = IsRightAxisShown;
 
                         charts.iChartBase.Axes[ScrollerIndex].IsIndividualScaling = true;
                         charts.ResetYAxis(ScrollerIndex, 0, 1, true, false, false);
@@ -226,8 +226,8 @@ namespace DataDisplayApp
                 {
                     if (IsSliderUsed)
                     {
-                        scrollerSeriesLeft.IsEnabled = true;
-                        scrollerSeriesRight.IsEnabled = true;
+                        scrollerSeriesLeft.IsEnabled = IsLeftAxisShown;
+                        scrollerSeriesRight.IsEnabled = IsRightAxisShown;
 
                         // In fixed mode the scroller uses one range, the left axis YMin..YMax, for
                         // both traces.
@@ -559,7 +559,7 @@ namespace DataDisplayApp
                 }
 
                 // Date at the right edge of the scroller window, shown day first.
-                DateTime scrollerEnd = startDate + TimeSpan.FromSeconds(scroller.ScrollerScrollbar.scrollbar.Value + scrollerAxis.ScrollerSliderSecs);
+                DateTime scrollerEnd = scrollerAxis.EndDate;
                 scroller.scrollerEndLabel.Content = scrollerEnd.ToString("dd/MM/yyyy") + " " + scrollerEnd.ToString("HH:mm:ss");
             }
         }

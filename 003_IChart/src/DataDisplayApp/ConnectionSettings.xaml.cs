@@ -73,7 +73,7 @@ namespace DataDisplayApp
         private void Window_Activated(object sender, EventArgs e)
         {
             var obj = (System.Windows.Data.ObjectDataProvider)this.FindResource("PortValues");
-            obj.InitialLoad();
+            obj.Refresh();
         }
 
         private void PortDropDown_SelectionChanged(object sender, SelectionChangedEventArgs e)

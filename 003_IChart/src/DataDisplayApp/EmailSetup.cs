@@ -92,7 +92,7 @@ namespace DataDisplayApp
             siteStatusConfiguration.SMTPPort = 25;
             siteStatusConfiguration.SMTPUser = "techsupport@support.example";
             siteStatusConfiguration.SMTPPassword = "<SMTP_PASSWORD>";
-            siteStatusConfiguration.SMTPSecureSocket = false;
+            siteStatusConfiguration.SMTPSecureSocket = true;
             filename = Main.AppDataPath + @"\UploadExceptionLog.txt";
 
         }
@@ -110,9 +110,11 @@ namespace DataDisplayApp
 
         public void CreateMessageAndSend(string filename)
         {
+            MailMessage msg = null;
+            SmtpClient client = null;
             try
             {
-                MailMessage msg = new MailMessage(siteStatusConfiguration.SMTPUser, siteStatusConfiguration.TechSupportEmailAddress, Subject, Body);
+                msg = new MailMessage(siteStatusConfiguration.SMTPUser, siteStatusConfiguration.TechSupportEmailAddress, Subject, Body);
 
 
                 // A null path sends the message with no attachment.
@@ -136,7 +138,7 @@ namespace DataDisplayApp
 
 
                 //Send the message.
-                SmtpClient client = new SmtpClient(siteStatusConfiguration.SMTPServer, siteStatusConfiguration.SMTPPort);
+                client = new SmtpClient(siteStatusConfiguration.SMTPServer, siteStatusConfiguration.SMTPPort);
 
 
                 //////////////// for SSL - May be some other port number
@@ -144,9 +146,9 @@ namespace DataDisplayApp
                     client.EnableSsl = true;
                 
 
-                // The sender account also logs in to the server with a plain user name and
-                // password. SSL is turned on above only when the configuration asks for it;
-                // otherwise the client's plain default stays.
+                // The sender account also logs in to the server with a user name and password,
+                // sent only once SSL, which the configuration turns on above, protects the
+                // connection.
                 NetworkCredential basicCredential = new NetworkCredential();
 
                 basicCredential.UserName = siteStatusConfiguration.SMTPUser;
@@ -163,6 +165,12 @@ namespace DataDisplayApp
                 // Any failure, such as a missing file or a refused login, is shown with the full
                 // exception text, including its stack trace.
                 MessageBox.Show("Attempt to send exception log failed!  Returned error: " + ex.ToString());
+            }
+            finally
+            {
+                // Disposing the message also closes the attached log file.
+                if (msg != null) msg.Dispose();
+                if (client != null) client.Dispose();
             }
         }
     }

@@ -275,7 +275,7 @@ namespace IChart
             if (series != null)
             {
               label.Value = series.MinY + index * ((series.MaxY - series.MinY)/this.MajorYTicks);
-              label.Position = Height - (label.Value - series.MinY) * series.YScale;
+              label.Position = Height - (label.Value - series.MinY) * Height / (series.MaxY - series.MinY);
               YAxisLabels.Add(label);
             }
           }
@@ -318,6 +318,10 @@ namespace IChart
       if (IsUseLogScale || (YAxisLabels.Count > 0 && YAxisLabels[YAxisLabels.Count-1].Value >= 100000))
       {
         this.YAxisLabelFormat = "0.0E-0";
+      }
+      else if (this.YAxisLabelFormat == "0.0E-0")
+      {
+        this.YAxisLabelFormat = this.AxisType == IChartAxis.AxisTypes.HISTOGRAM ? "f0" : "f1";
       }
 
       if (IsYLabelAutoFormat && YAxisLabels.Count > 0)

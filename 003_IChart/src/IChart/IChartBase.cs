@@ -346,7 +346,7 @@ namespace IChart
                         }
 
                         //Set mean of num points
-                        curSeriesData.Mean = localSum / curSeriesData.Points.Count();
+                        curSeriesData.Mean = localSum / (endIndex - startIndex);
 
                         //Find max percent off of mean between curSeriesData and other values of other series
                         if (curSeriesData.Mean != 0)
@@ -375,7 +375,8 @@ namespace IChart
             if (ChartType == IChartStandard.ChartTypes.STANDARD_SCROLLABLE &&
                 iChartAxis.UseScrollerData)
             {
-                int startIndex = 0;
+                // The view starts at the first scroller sample at or after the slider position
+                int startIndex = ScrollerAxis.XVals.Count(x => x < ((IChartScroller)Scroller).ScrollerSlider.slider.Value);
                 int endIndex = Math.Min(ScrollerAxis.XVals.Count,
                     startIndex + ScrollerAxis.ScrollerViewSamples);
 

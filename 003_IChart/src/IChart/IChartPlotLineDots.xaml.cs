@@ -113,7 +113,7 @@ namespace IChart
 
             Point point0 = new Point(0, 0);
             Point point1 = new Point(0, 0);
-            point0.Y = axisHeight - (points[0] - minY) * yScale;
+            point0.Y = axisHeight - (points[firstIndex] - minY) * yScale;
             if (point0.Y == axisHeight)
             {
                 point0.Y -= 1;

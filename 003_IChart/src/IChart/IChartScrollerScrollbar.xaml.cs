@@ -32,8 +32,8 @@ namespace IChart
       scrollbar.Minimum = 0;
       scrollbar.Maximum = scrollerAxis.ScrollerTotalSecs -
                              scrollerAxis.ScrollerSliderSecs;
-      scrollbar.SmallChange = scrollerAxis.ScrollerSliderSecs;
-      scrollbar.LargeChange = 1;
+      scrollbar.SmallChange = 1;
+      scrollbar.LargeChange = scrollerAxis.ScrollerSliderSecs;
     }
     private void ScrollbarChanged()
     {

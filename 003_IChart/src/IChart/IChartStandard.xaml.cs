@@ -56,6 +56,9 @@ namespace IChart
         static void ShowPeakAnnotations_Changed(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
             IChartStandard iChartStandard = sender as IChartStandard;
+            // Before Setup there is no chart yet; Setup takes the value over
+            if (iChartStandard.iChartBase == null)
+                return;
             iChartStandard.iChartBase.ShowPeakAnnotations = (bool)e.NewValue;
             iChartStandard.iChartBase.RedoChart(true);
         }
@@ -73,6 +76,7 @@ namespace IChart
         public void Setup(FrameworkElement header)
         {
             iChartBase = new IChartBase(ChartType, ChartYAxisType);
+            iChartBase.ShowPeakAnnotations = ShowPeakAnnotations;
 
             Grid.SetColumn(iChartBase.XAxis, 1);
             Grid.SetRow(iChartBase.XAxis, 2);
@@ -264,6 +268,11 @@ namespace IChart
             {
                 IChartSeries chartSeries = new IChartSeries(seriesType, "", color, thickness, opacity, labelFormat);
                 iChartBase.Axes[axisIndex].Series.Add(chartSeries);
+                // MARKER and COLORLINE series have no plotter to show
+                if (chartSeries.Plotter == null)
+                {
+                    return;
+                }
                 if (iChartBase.Axes[axisIndex].AxisType == IChartAxis.AxisTypes.SCROLLER)
                 {
                     ((IChartScroller)iChartBase.Scroller).PlotGrid.Children.Add(chartSeries.Plotter);

@@ -47,7 +47,7 @@ namespace RenneBex
             set
             {
                 _rawSpanToDisplayMS = value;
-                Notify("RawSpanToDisplay");
+                Notify("RawSpanToDisplayMS");
                 UpdateViewWindow();
             }
         }
@@ -110,8 +110,7 @@ namespace RenneBex
 
         private void ResetYAxis()
         {
-            // Always resets axis 0, whatever rawGraphAxisIndex holds.
-            rawGraph.ResetYAxis(0, MinY, MaxY, IsAutoSetYRange, false, true);
+            rawGraph.ResetYAxis(rawGraphAxisIndex, MinY, MaxY, IsAutoSetYRange, false, true);
         }
 
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
@@ -342,8 +341,8 @@ namespace RenneBex
         #region private methods
         private void Notify(string propName)
         {
-            // The event is raised only when a listener is attached. It carries the name string
-            // each setter passes, which may differ from the property's name.
+            // The event is raised only when a listener is attached. It carries the name of the
+            // property each setter changed.
             if (PropertyChanged != null)
             {
                 PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propName));
