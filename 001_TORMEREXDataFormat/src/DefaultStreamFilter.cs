@@ -93,17 +93,17 @@ namespace TORMEREX.DataFormat
         public void StripMetaData(Stream source, Stream destination, string header)
         {
             Parser.ParseData(source, null);
-            var sr = new StreamWriter(destination);
+            var writer = new StreamWriter(destination);
 
             if (!string.IsNullOrEmpty(header))
             {
-                sr.WriteLine(header);
+                writer.WriteLine(header);
             }
 
             string list = Format.Items.Aggregate(string.Empty, (current, item) => (current.Length > 0 ? current + "," : current) +
                 (item.Name == "Date/Time" ? "Date,Time" : item.Name));
                 
-            sr.WriteLine(list);
+            writer.WriteLine(list);
 
             for (int i = Parser.Data.Count - 1; i >= 0; i--)
             {
@@ -128,10 +128,10 @@ namespace TORMEREX.DataFormat
                     }
                 }
 
-                sr.WriteLine(line);
+                writer.WriteLine(line);
             }
             
-            sr.Flush();
+            writer.Flush();
         }
     }
 }

@@ -14,13 +14,13 @@ namespace TORMEREX.DataFormat
 
         IRenmeRioDataFormat Format { get; }
 
-        string CurrentDataTimeField { get; }
+        string CurrentDateTimeField { get; }
 
         Queue<DataRow> ParseData(Stream source, WeatherDataParms weatherDataParms);
 
         Queue<DataRow> ParseData(StreamReader sr, WeatherDataParms weatherDataParms);
 
-        void LoadCVSData(StreamReader sr);
+        void LoadCSVData(StreamReader sr);
 
         /// <summary>
         /// Clears existing data.

@@ -12,7 +12,7 @@ namespace TORMEREX.DataFormat
     /// </summary>
     public class RenmeRioParser : IRenmeRioParser
     {
-        private readonly object _tableLock = 0; 
+        private readonly object _tableLock = new object();
         private DataTable _table;
 
         public RenmeRioParser(IRenmeRioDataFormat format)
@@ -20,7 +20,7 @@ namespace TORMEREX.DataFormat
             Format = format;
         }
 
-        public string CurrentDataTimeField
+        public string CurrentDateTimeField
         {
             get
             {
@@ -41,7 +41,7 @@ namespace TORMEREX.DataFormat
                 lock (_tableLock)
                 {
                     var newTable = InternalData.Copy();
-                    return new DataView(newTable, string.Empty, CurrentDataTimeField + " Desc", DataViewRowState.CurrentRows);
+                    return new DataView(newTable, string.Empty, CurrentDateTimeField + " Desc", DataViewRowState.CurrentRows);
                     
                 }
             }
@@ -174,7 +174,7 @@ namespace TORMEREX.DataFormat
 
         // CSV parser
 
-        public void LoadCVSData(StreamReader sr)
+        public void LoadCSVData(StreamReader sr)
         {
             while (!sr.EndOfStream)
             {
@@ -205,7 +205,7 @@ namespace TORMEREX.DataFormat
             }
 
             var components = data.Split(',');
-            int count = data.Split(',').Count();
+            int count = components.Length;
             
             int fieldCount = 0;
             
@@ -231,14 +231,14 @@ namespace TORMEREX.DataFormat
                         break;
                 }
             }
-            bool IsStartLogSampleOne = false;
+            bool isStartLogSampleOne = false;
             // data starts with log entry number
             if (Format.Items[0].Name == "Log Number")
             {
                 if (fieldCount == count) // case where first log sample is 0 (1 based index)
-                    IsStartLogSampleOne = true;
+                    isStartLogSampleOne = true;
                 else if (fieldCount - 1 == count)  // case where first log sample is 1 based index 
-                    IsStartLogSampleOne = false;
+                    isStartLogSampleOne = false;
                 else return false; // generic fail
             }
             else if (fieldCount != count)
@@ -254,7 +254,7 @@ namespace TORMEREX.DataFormat
                 {
                     if(i==0 && Format.Items[i].Name == "Log Number")
                     {
-                        if (IsStartLogSampleOne)
+                        if (isStartLogSampleOne)
                         {
                             row[i] = Convert.ChangeType(components[componentIndex], row.Table.Columns[i].DataType);
                             componentIndex++;
@@ -402,7 +402,7 @@ namespace TORMEREX.DataFormat
             }
 
             var components = data.Split(',');
-            int count = data.Split(',').Count();
+            int count = components.Length;
 
             int fieldCount = 0;
 

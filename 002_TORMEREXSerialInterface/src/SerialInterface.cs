@@ -41,7 +41,7 @@ namespace TORMEREX.SerialInterface
         private string _path;
         private SerialPort _port;
         private StreamWriter _realTimeWriter;
-        private MemoryStream _rts;
+        private MemoryStream _realTimeStream;
 
         private string DataFragment { get; set; }
         public ConnectionState ConnectionState
@@ -66,7 +66,7 @@ namespace TORMEREX.SerialInterface
             _logWriter = new StreamWriter(File.Create(_path, 256, FileOptions.WriteThrough));
             _logWriter.AutoFlush = true;
 
-            _rts = new MemoryStream();
+            _realTimeStream = new MemoryStream();
             _realTimeWriter = new StreamWriter(RealTimeStream);
             _realTimeWriter.AutoFlush = true;
 
@@ -112,7 +112,7 @@ namespace TORMEREX.SerialInterface
 
         public MemoryStream RealTimeStream
         {
-            get { return _rts; }
+            get { return _realTimeStream; }
         }
 
         public void Dispose()

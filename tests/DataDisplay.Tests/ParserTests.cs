@@ -94,7 +94,7 @@ namespace DataDisplay.Tests
                 var loaded = new RenmeRioParser(format);
                 using (var reader = new StreamReader(csv))
                 {
-                    loaded.LoadCVSData(reader);
+                    loaded.LoadCSVData(reader);
                 }
                 var rows = loaded.Data.Cast<DataRowView>().Reverse().ToList();
                 Assert.Equal(2, rows.Count);

@@ -53,11 +53,11 @@ namespace DataDisplayApp
         /// One-shot timer: UpdateChart starts it, and its tick stops it before running the first
         /// full redraw 50 ms later.
         /// </summary>
-        private readonly System.Windows.Threading.DispatcherTimer timer  = new System.Windows.Threading.DispatcherTimer();
+        private readonly DispatcherTimer redrawTimer = new DispatcherTimer();
         /// <summary>
         /// Also one-shot, started by ShowHideScroller when a scroller part changed visibility.
         /// </summary>
-        private readonly DispatcherTimer              timer2              = new DispatcherTimer();
+        private readonly DispatcherTimer scrollerRedrawTimer = new DispatcherTimer();
         /// <summary>
         /// Span from the oldest to the newest row. It stays zero until UpdateChart loads data, and
         /// it decides which scroller parts are used.
@@ -79,26 +79,26 @@ namespace DataDisplayApp
         {
             InitializeComponent();
 
-            timer.Tick += new System.EventHandler(timer_Elapsed);
-            timer.Interval = TimeSpan.FromMilliseconds(50);
+            redrawTimer.Tick += new System.EventHandler(RedrawTimer_Tick);
+            redrawTimer.Interval = TimeSpan.FromMilliseconds(50);
 
-            timer2.Tick += new System.EventHandler(timer2_Elapsed);
-            timer2.Interval = TimeSpan.FromMilliseconds(50);
+            scrollerRedrawTimer.Tick += new System.EventHandler(ScrollerRedrawTimer_Tick);
+            scrollerRedrawTimer.Interval = TimeSpan.FromMilliseconds(50);
 
             // Gives ChartsControl a way back to this panel.
             chartsControl.chartsPanel = this;
         }
 
-        private void timer_Elapsed(object sender, EventArgs e)
+        private void RedrawTimer_Tick(object sender, EventArgs e)
         {
             // Stopping first makes each Start yield exactly one tick.
-            timer.Stop();
+            redrawTimer.Stop();
             RedoChartSynced(true);
         }
 
-        private void timer2_Elapsed(object sender, EventArgs e)
+        private void ScrollerRedrawTimer_Tick(object sender, EventArgs e)
         {
-            timer2.Stop();
+            scrollerRedrawTimer.Stop();
             // Runs one tick after ShowHideScroller changed what is visible, then redoes the slider
             // setup and redraws.
             scroller.ScrollerSlider.SetupSlider(scroller, charts.iChartBase);
@@ -296,7 +296,7 @@ namespace DataDisplayApp
             }
 
             // Passes the parser's full count as the number of rows to fetch.
-            InstrumentData      =  Main.selfReference.Parser.GetMostRecentData(Main.selfReference.CurrentDataTimeField, Main.selfReference.Parser.Data.Count);
+            InstrumentData      =  Main.selfReference.Parser.GetMostRecentData(Main.selfReference.CurrentDateTimeField, Main.selfReference.Parser.Data.Count);
             // The last row is the start and the first the end. For example, rows from 08:00 to
             // 20:00 give startDate 08:00 and a totalDataTime of 12 h.
             startDate           =  (DateTime)InstrumentData.Rows[InstrumentData.Rows.Count - 1]["Date/Time"];
@@ -310,7 +310,7 @@ namespace DataDisplayApp
                                                                                     charts.Visibility = System.Windows.Visibility.Visible;
                                                                                 }));
             // The redraw itself is deferred to the timer tick instead of running here.
-            timer.Start();
+            redrawTimer.Start();
         }
 
         /// <summary>
@@ -347,7 +347,7 @@ namespace DataDisplayApp
         /// <summary>
         /// Shows or hides the scrollbar and slider to match the flags set by UpdateScroller, and
         /// the whole scroller follows the slider. Any change schedules one slider re-setup and
-        /// redraw through timer2.
+        /// redraw through scrollerRedrawTimer.
         /// </summary>
         public void ShowHideScroller()
         {
@@ -392,7 +392,7 @@ namespace DataDisplayApp
             if (needRedraw)
             {              
                 // Several changes in one pass still start the timer only once.
-                timer2.Start();
+                scrollerRedrawTimer.Start();
             }
         }
 

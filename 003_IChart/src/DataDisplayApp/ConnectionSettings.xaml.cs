@@ -72,8 +72,8 @@ namespace DataDisplayApp
 
         private void Window_Activated(object sender, EventArgs e)
         {
-            var obj = (System.Windows.Data.ObjectDataProvider)this.FindResource("PortValues");
-            obj.Refresh();
+            var portValues = (ObjectDataProvider)this.FindResource("PortValues");
+            portValues.Refresh();
         }
 
         private void PortDropDown_SelectionChanged(object sender, SelectionChangedEventArgs e)

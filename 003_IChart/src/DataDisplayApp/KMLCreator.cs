@@ -2,7 +2,7 @@
  * Builds a KML map document in memory and writes it to disk. GenerateKml must run first on the
  * fresh XmlDocument: it adds the XML declaration, the kml root with its namespace attribute, and
  * the Document element that every later call appends to. AddStyle, the AddPoint overloads and
- * addLineString then each add one Style or Placemark under Document, in call order, and SaveKml
+ * AddLineString then each add one Style or Placemark under Document, in call order, and SaveKml
  * writes the result. Coordinates are written longitude first, then latitude, as KML expects.
  */
 using System;
@@ -58,7 +58,7 @@ namespace DataDisplayApp
 
         /// <summary>
         /// Adds a named polygon style. A Placemark refers to it as "#" plus the name, as
-        /// addLineString does with its fixed style id.
+        /// AddLineString does with its fixed style id.
         /// </summary>
         public void AddStyle(string name, string color)
         {
@@ -78,13 +78,13 @@ namespace DataDisplayApp
             //* Create Color Element Node 
             XmlNode ColorNode = doc.CreateElement("color");
             //* Add Color value to color element
-            ColorNode.AppendChild((XmlNode)doc.CreateTextNode(color));
+            ColorNode.AppendChild(doc.CreateTextNode(color));
 
             //* Create Outline Element Node 
             XmlNode OutlineNode = doc.CreateElement("outline");
             // An outline value of 0 draws the polygons without an outline. The color text above is
             // inserted exactly as given.
-            OutlineNode.AppendChild((XmlNode)doc.CreateTextNode("0"));
+            OutlineNode.AppendChild(doc.CreateTextNode("0"));
             //* Append colorelement to Polystyle
             PolystyleNode.AppendChild(ColorNode);
             //* Append Outline to Polystyle
@@ -100,7 +100,7 @@ namespace DataDisplayApp
             DocumentNode.AppendChild(PlacemarkNode);
 
             XmlNode nameNode = doc.CreateElement("name");
-            nameNode.AppendChild((XmlNode)doc.CreateTextNode(name));
+            nameNode.AppendChild(doc.CreateTextNode(name));
             PlacemarkNode.AppendChild(nameNode);
 
             XmlNode PointNode = doc.CreateElement("Point");
@@ -109,7 +109,7 @@ namespace DataDisplayApp
             PointNode.AppendChild(CoordNode);
             // The en-US culture forces a "." decimal separator whatever the machine's locale, and
             // the comma separates the two values: lat 40.5 and lon -105.25 give "-105.25,40.5".
-            CoordNode.AppendChild((XmlNode)doc.CreateTextNode(lon.ToString(new CultureInfo("en-US")) + ","  + lat.ToString(new CultureInfo("en-US"))));
+            CoordNode.AppendChild(doc.CreateTextNode(lon.ToString(new CultureInfo("en-US")) + ","  + lat.ToString(new CultureInfo("en-US"))));
         }
 
         public void AddPoint(float lat, float lon, string name, float ozone, DateTime dt)
@@ -128,12 +128,12 @@ namespace DataDisplayApp
             IconStyleNode.AppendChild(IconNode);
             XmlNode hrefNode = doc.CreateElement("href");
             IconNode.AppendChild(hrefNode);
-            hrefNode.AppendChild((XmlNode)doc.CreateTextNode("http://maps.google.com/mapfiles/kml/pal3/icon61.png"));
+            hrefNode.AppendChild(doc.CreateTextNode("http://maps.google.com/mapfiles/kml/pal3/icon61.png"));
 
             XmlNode descriptionNode = doc.CreateElement("description");
             // Unlike the coordinates, the ozone value and time here are formatted with the current
             // culture.
-            descriptionNode.AppendChild((XmlNode)doc.CreateTextNode("Ozone = " + ozone.ToString() + " ppb measured at " + dt.ToString()));
+            descriptionNode.AppendChild(doc.CreateTextNode("Ozone = " + ozone.ToString() + " ppb measured at " + dt.ToString()));
             PlacemarkNode.AppendChild(descriptionNode);
 
 
@@ -141,10 +141,10 @@ namespace DataDisplayApp
             PlacemarkNode.AppendChild(PointNode);
             XmlNode CoordNode = doc.CreateElement("coordinates");
             PointNode.AppendChild(CoordNode);
-            CoordNode.AppendChild((XmlNode)doc.CreateTextNode(lon.ToString(new CultureInfo("en-US")) + "," + lat.ToString(new CultureInfo("en-US"))));
+            CoordNode.AppendChild(doc.CreateTextNode(lon.ToString(new CultureInfo("en-US")) + "," + lat.ToString(new CultureInfo("en-US"))));
         }
 
-        public void addLineString(string coordinate_string)
+        public void AddLineString(string coordinates)
         {
             // The coordinate string is inserted as given, so the caller must already have
             // formatted it as KML coordinate tuples. The line takes its look from a Style with the
@@ -154,13 +154,13 @@ namespace DataDisplayApp
 
             XmlNode styleNode = doc.CreateElement("styleUrl");
             PlacemarkNode.AppendChild(styleNode);
-            styleNode.AppendChild((XmlNode)doc.CreateTextNode("#yellowLineGreenPoly"));
+            styleNode.AppendChild(doc.CreateTextNode("#yellowLineGreenPoly"));
 
             XmlNode LineNode = doc.CreateElement("LineString");
             PlacemarkNode.AppendChild(LineNode);
             XmlNode CoordNode = doc.CreateElement("coordinates");
             LineNode.AppendChild(CoordNode);
-            CoordNode.AppendChild((XmlNode)doc.CreateTextNode(coordinate_string));
+            CoordNode.AppendChild(doc.CreateTextNode(coordinates));
         }
 
     }

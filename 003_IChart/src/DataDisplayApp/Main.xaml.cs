@@ -86,9 +86,9 @@ namespace DataDisplayApp
         /// <summary>
         /// The name of the current format's time field, as the parser reckons it.
         /// </summary>
-        public string CurrentDataTimeField
+        public string CurrentDateTimeField
         {
-            get { return Parser.CurrentDataTimeField; }
+            get { return Parser.CurrentDateTimeField; }
         }
 
         public void InitializeDevice(IDeviceDefinition device)
@@ -141,7 +141,7 @@ namespace DataDisplayApp
                 dataGrid.LiveDataList.ItemsSource = data;
                 if (data.Count > 0)
                 {
-                    _sessionInfo.Start = (DateTime) data[data.Count - 1][CurrentDataTimeField];
+                    _sessionInfo.Start = (DateTime) data[data.Count - 1][CurrentDateTimeField];
                 }
                 UpdateChart();
                 if (points != null && controlPanel.IsUploading)
@@ -242,7 +242,7 @@ namespace DataDisplayApp
             {
                 if (Path.GetExtension(dialog.FileName).Equals(".csv", StringComparison.OrdinalIgnoreCase))
                 {
-                    Parser.LoadCVSData(reader);
+                    Parser.LoadCSVData(reader);
                 }
                 else
                 {
@@ -257,8 +257,8 @@ namespace DataDisplayApp
             var data = Parser.Data;
             if (data.Count > 0)
             {
-                _sessionInfo.Start = (DateTime) data[data.Count - 1][CurrentDataTimeField];
-                _sessionInfo.End = (DateTime) data[0][CurrentDataTimeField];
+                _sessionInfo.Start = (DateTime) data[data.Count - 1][CurrentDateTimeField];
+                _sessionInfo.End = (DateTime) data[0][CurrentDateTimeField];
             }
             SetTitle();
             dataGrid.LiveDataList.ItemsSource = data;
@@ -323,11 +323,11 @@ namespace DataDisplayApp
                 var row = data[i];
                 var lat = Convert.ToSingle(row["Latitude"]);
                 var lon = Convert.ToSingle(row["Longitude"]);
-                var time = (DateTime) row[CurrentDataTimeField];
+                var time = (DateTime) row[CurrentDateTimeField];
                 kml.AddPoint(lat, lon, time.ToString(culture), Convert.ToSingle(row["Ozone"]), time);
                 coordinates.AppendFormat(culture, "{0},{1},0 ", lon, lat);
             }
-            kml.addLineString(coordinates.ToString().Trim());
+            kml.AddLineString(coordinates.ToString().Trim());
             kml.SaveKml();
 
             MessageBox.Show(this, "Map saved to " + AppDomain.CurrentDomain.BaseDirectory + "name.kml", "Export Map");
@@ -438,7 +438,7 @@ namespace DataDisplayApp
                 Temperature = Convert.ToDecimal(row["Cell Temp"]),
                 Pressure = Convert.ToDecimal(row["Cell Pressure"]),
                 FlowRate = Convert.ToDecimal(row["Flow Rate"]),
-                DateTimeRecorded = ((DateTime) row[CurrentDataTimeField]).ToString("s", CultureInfo.InvariantCulture)
+                DateTimeRecorded = ((DateTime) row[CurrentDateTimeField]).ToString("s", CultureInfo.InvariantCulture)
             };
         }
 

@@ -37,7 +37,7 @@ namespace DataDisplayApp
             e.Handled = true;
         }
 
-        private void Window_Closing_1(object sender, System.ComponentModel.CancelEventArgs e)
+        private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             // Cancelling the close and hiding keeps the window object usable, because a closed WPF
             // window cannot be shown again.

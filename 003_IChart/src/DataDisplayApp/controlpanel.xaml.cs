@@ -251,7 +251,7 @@ namespace DataDisplayApp
                 // Uses the time field of the first parsed record, cast to DateTime, so that field
                 // must hold a DateTime; with no records, End keeps the null set at start, and
                 // either way it is set before the save prompt and chart update run.
-                main._sessionInfo.End = (DateTime)main.Parser.Data[0][main.CurrentDataTimeField];
+                main._sessionInfo.End = (DateTime)main.Parser.Data[0][main.CurrentDateTimeField];
             }
 
             // Prompt to save the capture session

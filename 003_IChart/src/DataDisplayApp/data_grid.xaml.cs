@@ -26,17 +26,17 @@ namespace DataDisplayApp
             DataContext = this;
         }
 
-        public void LiveDataList_AutoGeneratingColumn(object sender, System.Windows.Controls.DataGridAutoGeneratingColumnEventArgs e)
+        public void LiveDataList_AutoGeneratingColumn(object sender, DataGridAutoGeneratingColumnEventArgs e)
         {
             // Style the "Log Number" column -- format it as an integer
             if (e.PropertyName == "Log Number")
             {
                 // The as-cast leaves generated columns that are not text columns with their
                 // default binding.
-                System.Windows.Controls.DataGridTextColumn column = e.Column as System.Windows.Controls.DataGridTextColumn;
+                DataGridTextColumn column = e.Column as DataGridTextColumn;
                 if (column != null)
                 {
-                    global::System.Windows.Data.Binding binding = new global::System.Windows.Data.Binding();
+                    Binding binding = new Binding();
                     binding.Converter = new LogNumberConverter();
                     // The path is built from the property descriptor instead of a name string, so
                     // names containing a space or '/' are not parsed as path syntax.
@@ -50,10 +50,10 @@ namespace DataDisplayApp
             // Apply formatting to dates
             else if (e.PropertyName.Contains("/"))
             {
-                System.Windows.Controls.DataGridTextColumn column = e.Column as System.Windows.Controls.DataGridTextColumn;
+                DataGridTextColumn column = e.Column as DataGridTextColumn;
                 if (column != null)
                 {
-                    global::System.Windows.Data.Binding binding = new global::System.Windows.Data.Binding();
+                    Binding binding = new Binding();
                     binding.Path = new PropertyPath(e.PropertyDescriptor);
                     // Every column whose name contains a slash gets the date converter, whatever
                     // its values hold.

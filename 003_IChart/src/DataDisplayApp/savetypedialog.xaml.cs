@@ -22,7 +22,7 @@ namespace DataDisplayApp
         /// Esc also runs this, because this is the Cancel button. Closing from the title bar sets
         /// no Result, so Result keeps its earlier value.
         /// </summary>
-        private void button3_Click(object sender, RoutedEventArgs e)
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
             Result = SaveTypeDialogResult.None;
             this.Close();

@@ -24,7 +24,7 @@ namespace DataDisplayApp
             {
                 PngBitmapDecoder decoder = new PngBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
                 ImageSource imageSource = decoder.Frames[0];
-                image1.Source = imageSource;
+                splashImage.Source = imageSource;
             }
         }
     }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using TORMEREX.SerialInterface;
-using TORMEREX.DataFormat;
 
 namespace IChart
 {

@@ -117,7 +117,6 @@ namespace IChart
 
     private void MenuItem_Click(object sender, RoutedEventArgs e)
     {
-      object chargeView = e.Source;
     }
   }
 }

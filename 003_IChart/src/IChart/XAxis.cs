@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Media;
@@ -30,10 +29,9 @@ namespace IChart
             if (iChartAxis.IsSuppressXAxisLabels)
                 return;
 
-            foreach (double xValueLabel in iChartAxis.XAxisLabelValues)
+            foreach (double x in iChartAxis.XAxisLabelValues)
             {
-                double x = xValueLabel;
-                double xYAxisXcoordinate = (x - iChartAxis.MinX) * iChartAxis.XScale;
+                double xCoordinate = (x - iChartAxis.MinX) * iChartAxis.XScale;
 
                 double xLabelValue = x;
                 if (iChartAxis.IsAbsoluteXAxis)
@@ -51,7 +49,7 @@ namespace IChart
                              iChartAxis.FontSize,
                              iChartAxis.XAxisLabelBrush
                              );
-                    dc.DrawText(formattedTextForXLabel, new Point(xYAxisXcoordinate - formattedTextForXLabel.Width / 2.0, YMargin));
+                    dc.DrawText(formattedTextForXLabel, new Point(xCoordinate - formattedTextForXLabel.Width / 2.0, YMargin));
                 }
                 else
                 {
@@ -64,7 +62,7 @@ namespace IChart
                              iChartAxis.FontSize,
                              iChartAxis.XAxisLabelBrush
                              );
-                    dc.DrawText(formattedTextForXLabel, new Point(xYAxisXcoordinate - formattedTextForXLabel.Width / 2.0, YMargin));
+                    dc.DrawText(formattedTextForXLabel, new Point(xCoordinate - formattedTextForXLabel.Width / 2.0, YMargin));
                 }
             }
         }  

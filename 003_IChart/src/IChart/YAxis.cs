@@ -10,7 +10,7 @@ namespace IChart
         
         //This is the axis that runs vertically, this does tick labels and because it is 
         //a framed linked element, it does the  y axis title 
-        private readonly Pen AixsPen = new Pen(Brushes.Black, 2);
+        private readonly Pen AxisPen = new Pen(Brushes.Black, 2);
 
         //This is the distance in the X-Direction to the left of the vertical y-axis line
         //where the text of the label begins, this pushes the text over to the left away from
@@ -29,7 +29,7 @@ namespace IChart
             //This line is drawn to the entire height of the YAxis plus 1 unit
             //This is a vertical line on the YAxes that runs from top to bottom
             //it is drawn on each side of the plot area
-            dc.DrawLine(AixsPen, new Point(xPosition, 1), new Point(xPosition, iChartAxis.Height + 1));
+            dc.DrawLine(AxisPen, new Point(xPosition, 1), new Point(xPosition, iChartAxis.Height + 1));
 
             if (iChartAxis.NumTracesEnabled == 0 && iChartAxis.IsAlwaysShowAxisLabels == false)
                 return;

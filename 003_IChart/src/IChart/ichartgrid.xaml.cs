@@ -46,7 +46,7 @@ namespace IChart
                 return;
 
             var height = this.iChartAxis.Height;
-            var width = this.AlignLinePixels((double)this.iChartAxis.Width);
+            var width = this.AlignLinePixels(this.iChartAxis.Width);
 
             //vertical axis lines
             if (this.iChartAxis.HasMajorGridTicksY)

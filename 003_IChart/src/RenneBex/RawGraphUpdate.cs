@@ -239,7 +239,7 @@ namespace RenneBex
             scrollerTimeAxis.ScrollerSliderSamples = 1;
 
             // Update Slider
-            ((iChartBase.Scroller) as IChart.IChartScroller).ScrollerSlider.SetupSlider(null, iChartBase);
+            scroller.ScrollerSlider.SetupSlider(null, iChartBase);
             
             // Calculate the relevant sample number of the point we need to be stable
             // +1 because the list starts at 0
@@ -256,13 +256,12 @@ namespace RenneBex
             }
 
             // Setup SCROLLER for Raw Graph
-            IChart.IChartAxis myaxisScroller = rawGraph.iChartBase.ScrollerAxis;	// Used for the scroller display
-                                                                                            // I have to generate a new list and add it to the axis array.
+            // I have to generate a new list and add it to the axis array.
             double t3 = 0.0;
-            myaxisScroller.XVals.Clear();
+            scrollerTimeAxis.XVals.Clear();
             for (int i = 0; i < scrollerTimeAxis.ScrollerSliderSamples; ++i)
             {
-                myaxisScroller.XVals.Add(t3);
+                scrollerTimeAxis.XVals.Add(t3);
                 t3 += ticksPerSec;
             }
 
