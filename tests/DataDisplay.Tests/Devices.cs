@@ -16,7 +16,7 @@ namespace DataDisplay.Tests
             get
             {
                 var dir = new DirectoryInfo(AppContext.BaseDirectory);
-                while (!Directory.Exists(Path.Combine(dir.FullName, "003_IChart")))
+                while (!File.Exists(Path.Combine(dir.FullName, "DataDisplay.sln")))
                 {
                     dir = dir.Parent;
                 }
@@ -28,7 +28,7 @@ namespace DataDisplay.Tests
         {
             var map = new ExeConfigurationFileMap
             {
-                ExeConfigFilename = Path.Combine(RepositoryRoot, "003_IChart", "src", "DataDisplayApp", "App.config")
+                ExeConfigFilename = Path.Combine(RepositoryRoot, "DataDisplayApp", "src", "DataDisplayApp", "App.config")
             };
             var config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
             var section = (DeviceConfigurationSection) config.GetSection("deviceConfiguration");
